@@ -9,7 +9,7 @@ namespace Common
 	public static class UtilMessages
 	{
 		public static string DllPath = System.IO.Path.GetDirectoryName(typeof(UtilMessages).Assembly.Location);
-		static KeyValueConfigurationCollection m_Settings = ConfigurationManager.OpenExeConfiguration(typeof(UtilMessages).Assembly.Location).AppSettings.Settings;
+		static KeyValueConfigurationCollection m_Settings = ConfigurationManager.OpenExeConfiguration(DllPath + "/MMCMessage.dll").AppSettings.Settings;
 		public static string ServiceEndpointServer = m_Settings["ServiceEndpointServer"].Value;
 		public static string ServiceEndpointPort = m_Settings["ServiceEndpointPort"].Value;
 		public static string STSServer = m_Settings["STSServer"].Value;
