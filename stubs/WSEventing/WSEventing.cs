@@ -36,7 +36,10 @@ namespace MinoTia.WSEventing.Adapters
 		{
 			MessageAdministrationService service = new MessageAdministrationService();
 			foreach (string line in lines)
-				service.m_Messages.Add(new PersistedMessage { Id = service.m_Messages.Count + 1, ClientEndpoint = line.Split('\t')[0], Text = line.Split('\t')[1] });
+			{
+				string[] fields = line.Split('\t');
+				service.m_Messages.Add(new PersistedMessage { Id = service.m_Messages.Count + 1, ClientEndpoint = fields[0], Text = fields[1] });
+			}
 			ServiceHost host = new ServiceHost(service, new Uri(address));
 			host.Open();
 			return host;
