@@ -92,7 +92,7 @@ namespace MMC.WSEventing.MessageAdministration
 
 				// The proxy is rebuilt only after every setting above is updated, so the new
 				// client uses the new server, port and token server.
-				UtilMessages.RefreshPoxy();
+				UtilMessages.RefreshProxy();
 				// When the dialog asks for a restart, the process exits right away and the node
 				// refresh below never runs.
 				if (bo.Restart)

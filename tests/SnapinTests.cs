@@ -65,7 +65,7 @@ public class SnapinTests
 		{
 			UtilMessages.ServiceEndpointPort = "8731";
 			Util.SetConfigSTS(UtilMessages.STSServer = "localhost", "8732", UtilMessages.DllPath, "MMCMessage.dll");
-			UtilMessages.RefreshPoxy();
+			UtilMessages.RefreshProxy();
 		}
 	}
 }

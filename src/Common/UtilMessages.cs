@@ -20,10 +20,10 @@ namespace Common
 
 		static UtilMessages()
 		{
-			RefreshPoxy();
+			RefreshProxy();
 		}
 
-		public static void RefreshPoxy()
+		public static void RefreshProxy()
 		{
 			Proxy = new MessageAdministrationClient(new BasicHttpBinding(), new EndpointAddress("http://" + ServiceEndpointServer + ":" + ServiceEndpointPort + "/" + ServiceName));
 		}
