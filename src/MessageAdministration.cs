@@ -101,7 +101,7 @@ namespace MMC.WSEventing.MessageAdministration
 				obj.Close();
                 RootNode.UpdateThisNode(DisplayName, null);
 				Refresh();
-				((Control)RootNode.Snapin).Refresh();
+				RootNode.Snapin.Refresh();
 				((MyReportNode)RootNode.Children[0]).RefreshReportTable();
 			}
 		}
@@ -126,8 +126,7 @@ namespace MMC.WSEventing.MessageAdministration
 
 		protected void RootNode_OnSetToolbar(object sender, NodeEventArgs args)
 		{
-			BaseNode node = (BaseNode)sender;
-			SetToolbarArgs toolbarArgs = (SetToolbarArgs)(object)args;
+			SetToolbarArgs toolbarArgs = (SetToolbarArgs)args;
 			if (toolbarArgs.Toolbar == null)
 				return;
 
@@ -139,9 +138,8 @@ namespace MMC.WSEventing.MessageAdministration
 
 		protected void RootNode_OnToolbarCommand(object sender, NodeEventArgs args)
 		{
-			BaseNode node = (BaseNode)sender;
-			ToolbarCommandArgs toolbarArgs = (ToolbarCommandArgs)(object)args;
-			MessageBox.Show(String.Format("Toolbar button ¹ {0} pressed!", Convert.ToString(toolbarArgs.verb)), "Node_OnToolbarCommandEvent");
+			ToolbarCommandArgs toolbarArgs = (ToolbarCommandArgs)args;
+			MessageBox.Show(String.Format("Toolbar button ¹ {0} pressed!", toolbarArgs.verb), "Node_OnToolbarCommandEvent");
 		}
 	}
 	/// <summary>
