@@ -75,9 +75,9 @@ namespace MMC.WSEventing.MessageAdministration
 		protected void ConnectionConfiguration(object sender, BaseNode arg)
 		{
 			BO bo = new BO(UtilMessages.ServiceEndpointServer, UtilMessages.ServiceEndpointPort, UtilMessages.STSServer, UtilMessages.STSPort, UtilMessages.ServiceName, UtilMessages.ServiceList);
-			ConnectionConfigurationView obj = new ConnectionConfigurationView(bo);
+			ConnectionConfigurationView view = new ConnectionConfigurationView(bo);
 
-			if (obj.ShowDialog() == DialogResult.OK)
+			if (view.ShowDialog() == DialogResult.OK)
 			{
 				UtilMessages.ServiceEndpointServer = bo.Server;
 				UtilMessages.ServiceEndpointPort = bo.Port;
@@ -98,7 +98,7 @@ namespace MMC.WSEventing.MessageAdministration
 				if (bo.Restart)
 					Application.Exit();
 
-				obj.Close();
+				view.Close();
                 RootNode.UpdateThisNode(DisplayName, null);
 				Refresh();
 				RootNode.Snapin.Refresh();
