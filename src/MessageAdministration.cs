@@ -93,8 +93,8 @@ namespace MMC.WSEventing.MessageAdministration
 				// The proxy is rebuilt only after every setting above is updated, so the new
 				// client uses the new server, port and token server.
 				UtilMessages.RefreshProxy();
-				// When the dialog asks for a restart, the process exits right away and the node
-				// refresh below never runs.
+				// On a restart, Application.Exit asks the console to close and returns, so the
+				// refresh below still runs.
 				if (bo.Restart)
 					Application.Exit();
 
